@@ -68,8 +68,8 @@ public sealed class MainForm : Form
 		this.InitializeComponent();
 		this.InitializeWindowHandle();
 		AppPaths.cg();
-		// The destination folder for copies. It comes from the executing assembly's CodeBase.
-		this.applicationDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+		// The destination folder for copies: the program's folder.
+		this.applicationDirectory = AppDomain.CurrentDomain.BaseDirectory;
 	}
 
 	[DllImport("coredll.dll", EntryPoint="KernelIoControl")]

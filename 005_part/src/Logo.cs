@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 
-using _MensajeMinV0;
+using CMensajesFP;
 using CWinceSpecial;
 using _GetStringIdioma;
 using _LicenseMaxDll;
@@ -307,7 +307,7 @@ public sealed class LauncherForm : System.Windows.Forms.Form
 		InitializeComponent();
 		
 		
-		Empresa = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+		Empresa = AppDomain.CurrentDomain.BaseDirectory;
 		
 		
 		System.IO.StreamReader sr = new StreamReader(Empresa + @"\Idioma.txt");
@@ -520,7 +520,7 @@ public sealed class LauncherForm : System.Windows.Forms.Form
 			try
 			{
 				Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.Users;
-				RegKey.DeleteSubKeyTree("Software\\VBA and VB Program Settings\\KioscoMaxDatosPista");
+				RegKey.DeleteSubKeyTree("Software\\VB and VBA Program Settings\\KioscoMaxDatosPista");
 				RegKey.Close();
 			}
 			catch
@@ -647,7 +647,7 @@ public sealed class SplashForm : System.Windows.Forms.Form
 		TalkBar.Hide();
 		
 		
-		Empresa = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+		Empresa = AppDomain.CurrentDomain.BaseDirectory;
 		
 		
 		// Only the first line of Idioma.txt is read, as an integer language id. An empty file
@@ -724,11 +724,11 @@ public sealed class SplashForm : System.Windows.Forms.Form
 	{
 		if (Portada == true)
 		{
-			e.Graphics.DrawImage(new Bitmap(Empresa + @"\Logo\Portada.jpg"), 0, 0);
+			e.Graphics.DrawImage(new Bitmap(Empresa + @"/Logo/Portada.jpg"), 0, 0);
 		}
 		else
 		{
-			e.Graphics.DrawImage(new Bitmap(Empresa + @"\Logo\Portada2.jpg"), 0, 0);
+			e.Graphics.DrawImage(new Bitmap(Empresa + @"/Logo/Portada2.jpg"), 0, 0);
 		}
 	}
 	

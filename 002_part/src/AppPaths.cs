@@ -1,0 +1,20 @@
+/// <summary>
+/// The two source folders of the copier: the device's card folders, each ending with its separator.
+/// </summary>
+public static class AppPaths
+{
+    /// <summary>
+    /// Primary source folder (the SD card).
+    /// </summary>
+    public static string ce;
+    /// <summary>
+    /// Secondary source folder (the USB disk).
+    /// </summary>
+    public static string cf;
+
+    public static void cg()
+    {
+        ce = @"\Storage Card\";
+        cf = @"\USB Disk\";
+    }
+}
