@@ -1,20 +1,4 @@
-using _InterfazFP; 
-using _MaterialesFP; 
-using _Generic_Items;
-using _OpenEditGenericItems;
-using _MapCommonInterfaces;
-using _FileConfig30;
-using _MercatorProj;
-using _TVectorGraf;
-using _TPoint;
-using _ManagementConsole;
-using _DataBaseCache;  
 using _MapJob; 
-using Manage_Dir;
-using RegisterMapInProjSpace;
-using VectorsCreateTOC;
-using _FinalTools; 
-using _statistics2;
 
 namespace _SelectItemFP
 { 

@@ -15,7 +15,7 @@ namespace _SelectItemFP
     using _MapJob;
     using _Curvas;
     using _OpenGL;
-    using _GeometryWelvobex;
+    using _GeometryGuaja;
 
     /// <summary>
     /// Map browser. It reports its outcome to the caller through ResuKeyGestionMap, ItemSelected,

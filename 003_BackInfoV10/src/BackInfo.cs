@@ -301,7 +301,10 @@ namespace BackInfoV10
             }
         }
 
-        private static string ToText(object value)
+        /// <summary>
+        /// A setting as it is kept: invariant-culture text, arrays comma-joined.
+        /// </summary>
+        public static string ToText(object value)
         {
             double[] array = value as double[];
             if (array != null)
@@ -311,7 +314,10 @@ namespace BackInfoV10
             return Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
         }
 
-        private static object FromText(Type type, string text)
+        /// <summary>
+        /// A setting of the given type read back from its text.
+        /// </summary>
+        public static object FromText(Type type, string text)
         {
             if (type == typeof(double[]))
             {

@@ -238,8 +238,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             BackInfo.SaveToRegistry();
         }
 
-        BackInfo.PathRunApplication = System.IO.Path.GetDirectoryName(
-            System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+        BackInfo.PathRunApplication = AppDomain.CurrentDomain.BaseDirectory;
         BackInfo.PathWorks = BackInfo.PathRunApplication + "/MapApplication";
 
 
@@ -2834,7 +2833,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             bool tempo = WorkState.JobOpen;
             EnableTimerAndPort(false);
             CloseJob();
-            _SelectItemFP.SelectItemFP itemC = new _SelectItemFP.SelectItemFP(BackInfo.PathWorks, "/Perfiles", Images.MapsIcon(), tempo);
+            _SelectItemFP.SelectItemFP itemC = new _SelectItemFP.SelectItemFP(BackInfo.PathWorks, ".any", Images.MapsIcon(), tempo);
             itemC.ShowDialog();
             _SelectItemFP.GestionMapStates keyTask = itemC.ResuKeyGestionMap;
             string newName = itemC.NameNewMap;
@@ -2847,19 +2846,19 @@ public sealed class MainForm : System.Windows.Forms.Form
 
             switch (keyTask)
             {
-                case _SelectItemFP.GestionMapStates.CreateNew:
+                case _SelectItemFP.GestionMapStates.New:
                     if (CheckConditions(false, false, true, true, true))
                     {
                         CreateJob(newName);
                     }
                     break;
-                case _SelectItemFP.GestionMapStates.OpenNew:
+                case _SelectItemFP.GestionMapStates.Open:
                     if (CheckConditions(false, false, true, true, true))
                     {
                         LoadJob(itemSelected,false,TypeCuves.NoGuie);
                     }
                     break;
-                case _SelectItemFP.GestionMapStates.OpenLast:
+                case _SelectItemFP.GestionMapStates.Inerte:
                     if (tempo)
                     {
                         if (CheckConditions(false, false, true, true, true))
