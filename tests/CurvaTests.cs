@@ -101,8 +101,10 @@ public class CurvaTests : IDisposable
         Same(new[] { W, -50, W, 150 }, new List<CPointF> { a, b });
         Assert.Equal(0f, CurvaClass.SegmentTrajectoryG, 3);
         Assert.Equal(0f, CurvaClass.SegmentTrajectoryR, 3);
-        double right = ((1.2 * W - a.X) * (b.Y - a.Y) - (50 - a.Y) * (b.X - a.X)) / Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y));
-        Assert.Equal(0.2 * W, right, 3);
+        // As MainForm hands the segment to the light bar: the machine is 0.2 widths right of it.
+        _Gps.Gps.LoadNewRect(a, b, CurvaClass.SegmentTrajectoryG, CurvaClass.SegmentTrajectoryR);
+        _Gps.Gps.UpdateDistanceToRectAB0(new CPointF(1.2f * W, 50));
+        Assert.Equal(0.2 * W, _Gps.Gps.DistanciaBar, 3);
     }
 
     [Fact]
