@@ -85,7 +85,6 @@ namespace _MapJob
         private static Strip[] inProcess = new Strip[1];
         private static bool[] active = { true };
         private static int count;
-        private static bool boxEmpty = true;
         private static double[] sectionsLength = new double[0];
         private static CPointF current;
         private static CPointF prev;
@@ -353,7 +352,6 @@ namespace _MapJob
             }
             strips = read;
             count = n;
-            boxEmpty = n == 0;
             MainFileHeader = h;
             PointReference = reference;
             fileName = name;
@@ -376,7 +374,6 @@ namespace _MapJob
             near.Clear();
             inProcess = new Strip[inProcess.Length];
             count = 0;
-            boxEmpty = true;
             MainFileHeader.BoundingBoxXmin = MainFileHeader.BoundingBoxXmax = 0;
             MainFileHeader.BoundingBoxYmin = MainFileHeader.BoundingBoxYmax = 0;
             hasPrev = false;
@@ -469,6 +466,11 @@ namespace _MapJob
                 s.C0 = s.C1;
             }
             s.C1 = c;
+            if (count == 0)
+            {
+                MainFileHeader.BoundingBoxXmin = MainFileHeader.BoundingBoxXmax = l.X;
+                MainFileHeader.BoundingBoxYmin = MainFileHeader.BoundingBoxYmax = l.Y;
+            }
             Grow(s, l, r);
             count++;
             Expand(l);
@@ -491,12 +493,6 @@ namespace _MapJob
         private static void Expand(PointF q)
         {
             MainFileHeaderData h = MainFileHeader;
-            if (boxEmpty)
-            {
-                h.BoundingBoxXmin = h.BoundingBoxXmax = q.X;
-                h.BoundingBoxYmin = h.BoundingBoxYmax = q.Y;
-                boxEmpty = false;
-            }
             h.BoundingBoxXmin = Math.Min(h.BoundingBoxXmin, q.X);
             h.BoundingBoxXmax = Math.Max(h.BoundingBoxXmax, q.X);
             h.BoundingBoxYmin = Math.Min(h.BoundingBoxYmin, q.Y);
