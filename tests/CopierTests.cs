@@ -1,8 +1,11 @@
+extern alias Copier;
+
 using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using AppPaths = Copier::AppPaths;
 
 /// <summary>
 /// The file copier (002_part): its form, with the card folders pointed at folders of the test's.
@@ -11,7 +14,7 @@ public class CopierTests : IDisposable
 {
     private readonly string primary = Ui.TempDir();
     private readonly string secondary = Path.Combine(Path.GetTempPath(), "parts-usb-" + Guid.NewGuid().ToString("N"));
-    private readonly MainForm form = new MainForm();
+    private readonly Copier::MainForm form = new Copier::MainForm();
 
     public CopierTests()
     {
