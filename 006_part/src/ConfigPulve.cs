@@ -5,14 +5,14 @@ using BackInfoV10;
 namespace _ConfigPulve
 {
     /// <summary>
-    /// The equipment settings. The antenna list holds the GPS receiver (0) and one simulator per
+    /// The equipment settings, and the guide type the open job takes. The antenna list holds the GPS receiver (0) and one simulator per
     /// recording n.txt found in the named folder beside the program (type 4 + n).
     /// </summary>
     public class ConfigPulve : SettingsForm
     {
         public ConfigPulve(string name)
             : base("Config", new string[] { "AnchoLabor", "SectionsToUse", "SectionsCount", "SectionsLength",
-                "TypeAntena", "PortAntenaNumber", "PortAntenaSpeed", "OffsetAntenaY", "Idioma",
+                "TypeAntena", "PortAntenaNumber", "PortAntenaSpeed", "OffsetAntenaY", "TypeOfGuie", "Idioma",
                 "ToUpdateApplication", "ToRunGpsCar" })
         {
             ComboBox lista = new ComboBox();

@@ -46,7 +46,7 @@ public class SettingsForm : Form
     }
 
     /// <summary>
-    /// A check box for a switch, a text box for the rest.
+    /// A check box for a switch, a list for a choice, a text box for the rest.
     /// </summary>
     private static Control Editor(object value)
     {
@@ -55,6 +55,14 @@ public class SettingsForm : Form
             CheckBox check = new CheckBox();
             check.Checked = (bool)value;
             return check;
+        }
+        if (value is Enum)
+        {
+            ComboBox lista = new ComboBox();
+            lista.DropDownStyle = ComboBoxStyle.DropDownList;
+            lista.Items.AddRange(Enum.GetNames(value.GetType()));
+            lista.SelectedItem = value.ToString();
+            return lista;
         }
         TextBox text = new TextBox();
         text.Text = BackInfo.ToText(value);
