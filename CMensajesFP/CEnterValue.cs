@@ -4,48 +4,6 @@ using System.Windows.Forms;
 namespace CMensajesFP
 {
     /// <summary>
-    /// Asks for a value: Resu is true when accepted with OK, ResuValue holds the text.
-    /// </summary>
-    public class CEnterValue : Form
-    {
-        public TextBox TextValue = new TextBox();
-        public Button ButtonOK = new Button();
-        public Button ButtonCancel = new Button();
-
-        public CEnterValue(string title, string value)
-        {
-            Text = title;
-            ClientSize = new Size(360, 110);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            TextValue.Text = value;
-            TextValue.Font = new Font(FontFamily.GenericSansSerif, 16F);
-            TextValue.SetBounds(10, 10, 340, 35);
-            ButtonOK.Text = "OK";
-            ButtonOK.SetBounds(60, 60, 110, 40);
-            ButtonOK.DialogResult = DialogResult.OK;
-            ButtonCancel.Text = "Cancel";
-            ButtonCancel.SetBounds(190, 60, 110, 40);
-            ButtonCancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(TextValue);
-            Controls.Add(ButtonOK);
-            Controls.Add(ButtonCancel);
-            AcceptButton = ButtonOK;
-            CancelButton = ButtonCancel;
-        }
-
-        public bool Resu
-        {
-            get { return DialogResult == DialogResult.OK; }
-        }
-
-        public string ResuValue
-        {
-            get { return TextValue.Text; }
-        }
-    }
-
-    /// <summary>
     /// Asks for a text, kept in TextIn.
     /// </summary>
     public class CCargarText : Form
@@ -68,6 +26,35 @@ namespace CMensajesFP
             Controls.Add(TextIn);
             Controls.Add(ButtonOK);
             AcceptButton = ButtonOK;
+        }
+    }
+
+    /// <summary>
+    /// Asks for a value: Resu is true when accepted with OK, ResuValue holds the text.
+    /// </summary>
+    public class CEnterValue : CCargarText
+    {
+        public Button ButtonCancel = new Button();
+
+        public CEnterValue(string title, string value)
+            : base(title, value)
+        {
+            ButtonOK.SetBounds(60, 60, 110, 40);
+            ButtonCancel.Text = "Cancel";
+            ButtonCancel.SetBounds(190, 60, 110, 40);
+            ButtonCancel.DialogResult = DialogResult.Cancel;
+            Controls.Add(ButtonCancel);
+            CancelButton = ButtonCancel;
+        }
+
+        public bool Resu
+        {
+            get { return DialogResult == DialogResult.OK; }
+        }
+
+        public string ResuValue
+        {
+            get { return TextIn.Text; }
         }
     }
 }

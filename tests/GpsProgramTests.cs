@@ -289,8 +289,8 @@ public class GpsProgramTests : IDisposable
         Start();
         Press("buttonDoseLiters_Click");
         Assert.Equal("L/m", Ui.Get<string>(Ui.Get<Control>(form, "keyDose"), "unit1Text"));
-        Action<Form> enter150 = d => { ((CMensajesFP.CEnterValue)d).TextValue.Text = "150"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); };
-        Action<Form> enterText = d => { ((CMensajesFP.CEnterValue)d).TextValue.Text = "many"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); };
+        Action<Form> enter150 = d => { ((CMensajesFP.CEnterValue)d).TextIn.Text = "150"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); };
+        Action<Form> enterText = d => { ((CMensajesFP.CEnterValue)d).TextIn.Text = "many"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); };
         Assert.Equal(new[] { "CEnterValue: " + mensajes.GetMsn(41) }, Press("pictureBoxDose_Click", enter150));
         Assert.Equal(150f, BackInfo.VariDosisManual);
         Assert.Equal(Text(6, 7), Press("pictureBoxDose_Click", enterText, "OK")[1]);
@@ -301,7 +301,7 @@ public class GpsProgramTests : IDisposable
 
         Press("keyArea_Click");
         Press("keyArea_Click");
-        Press("keyArea_Event3Sec", (Action<Form>)(d => { ((CMensajesFP.CEnterValue)d).TextValue.Text = "300"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); }));
+        Press("keyArea_Event3Sec", (Action<Form>)(d => { ((CMensajesFP.CEnterValue)d).TextIn.Text = "300"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); }));
         Assert.Equal(300f, BackInfo.LevelTank);
         Assert.Equal(Text(25, 152), Press("keyArea_Event3Sec", enterText, "OK")[1]);
         Ui.Call(form, "UpdateDisplay", false);
