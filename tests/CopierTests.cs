@@ -23,7 +23,7 @@ public class CopierTests : IDisposable
         File.WriteAllText(Path.Combine(primary, "a.txt"), "alpha");
         File.WriteAllText(Path.Combine(primary, "b.txt"), "beta");
         form.Show();
-        Ui.Wait(700);
+        Assert.True(Ui.WaitFor(() => Source.Items.Count == 2, 1000));
     }
 
     public void Dispose()
@@ -48,24 +48,21 @@ public class CopierTests : IDisposable
     [Fact]
     public void FolderListingFollowsTheCardFolders()
     {
+        // Each change shows within a second (the form looks every half second).
         Assert.Equal(new[] { "a.txt", "b.txt" }, Names(Source));
         Assert.True(form.primaryFolderButton.Enabled);
 
         Directory.Delete(primary, true);
-        Ui.Wait(700);
-        Assert.Empty(Source.Items);
-        Assert.False(form.primaryFolderButton.Enabled);
+        Assert.True(Ui.WaitFor(() => Source.Items.Count == 0 && !form.primaryFolderButton.Enabled, 1000));
 
         Directory.CreateDirectory(secondary);
         File.WriteAllText(Path.Combine(secondary, "c.txt"), "gamma");
-        Ui.Wait(700);
+        Assert.True(Ui.WaitFor(() => Source.Items.Count == 1, 1000));
         Assert.Equal(new[] { "c.txt" }, Names(Source));
         Assert.True(form.secondaryFolderButton.Enabled);
 
         Directory.Delete(secondary, true);
-        Ui.Wait(700);
-        Assert.Empty(Source.Items);
-        Assert.False(form.secondaryFolderButton.Enabled);
+        Assert.True(Ui.WaitFor(() => Source.Items.Count == 0 && !form.secondaryFolderButton.Enabled, 1000));
         Directory.CreateDirectory(primary);
     }
 
@@ -126,7 +123,7 @@ public class CopierTests : IDisposable
 
         // No source folder any more.
         Directory.Delete(primary, true);
-        Ui.Wait(700);
+        Assert.True(Ui.WaitFor(() => !form.primaryFolderButton.Enabled, 1000));
         Selected.Items.Add("a.txt");
         Assert.Single(Ui.Answering(() => Ui.Click(form, "CopyFilesButton_Click"), "OK"));
         Directory.CreateDirectory(primary);
