@@ -58,11 +58,6 @@ public class GpsProgramTests : IDisposable
         return shown;
     }
 
-    private static string Text(int title, int message)
-    {
-        return _GetStringIdioma.GetStringIdioma.GetString(0, title) + ": " + _GetStringIdioma.GetStringIdioma.GetString(0, message);
-    }
-
     /// <summary>
     /// Timer ticks; any dialog they open fails the test.
     /// </summary>
@@ -141,7 +136,7 @@ public class GpsProgramTests : IDisposable
     public void WithoutACardTheProgramRefusesAndCloses()
     {
         var shown = Start();
-        Assert.Equal(new[] { Text(36, 37), Text(13, 128), Text(13, 14), "SelectDSK: DSK" }, shown);
+        Assert.Equal(new[] { Ui.Message(36, 37), Ui.Message(13, 128), Ui.Message(13, 14), "SelectDSK: DSK" }, shown);
         Assert.True(form.IsDisposed);
 
         string card = Ui.TempDir();
@@ -149,7 +144,7 @@ public class GpsProgramTests : IDisposable
         {
             BackInfo.DriveSD = card;
             BackInfo.SaveToRegistry();
-            Assert.Equal(new[] { Text(36, 37), Text(13, 129), Text(13, 14), "SelectDSK: DSK" }, Start());
+            Assert.Equal(new[] { Ui.Message(36, 37), Ui.Message(13, 129), Ui.Message(13, 14), "SelectDSK: DSK" }, Start());
             Assert.True(form.IsDisposed);
         }
         finally
@@ -176,7 +171,7 @@ public class GpsProgramTests : IDisposable
     [Fact]
     public void PlayMakesANamedJobThatMapsAndStopSavesIt()
     {
-        Assert.Equal(new[] { Text(16, 24) }, Begin());
+        Assert.Equal(new[] { Ui.Message(16, 24) }, Begin());
         string job = mensajes.GetMsn(39) + "00";
         Assert.Equal(job, BackInfo.FileToJob);
         Assert.True(WorkState.IsPlaying);
@@ -232,7 +227,7 @@ public class GpsProgramTests : IDisposable
     public void SettingsDialogsSaveWhatLoadSettingsApplies()
     {
         Begin();
-        Assert.Equal(new[] { Text(16, 59) }, Press("buttonConfig_MouseDown", "OK"));
+        Assert.Equal(new[] { Ui.Message(16, 59) }, Press("buttonConfig_MouseDown", "OK"));
         Press("buttonPlay_MouseDown");
         Press("buttonOtherConfig_Click", (Action<Form>)(dialog =>
         {
@@ -269,7 +264,7 @@ public class GpsProgramTests : IDisposable
         Begin();
         string[] lines = null;
         var shown = Press("buttonHead_MouseDown", "Yes", "Directo");
-        Assert.Equal(new[] { Text(58, 62), "Head: " + mensajes.GetMsn(214) }, shown);
+        Assert.Equal(new[] { Ui.Message(58, 62), "Head: " + mensajes.GetMsn(214) }, shown);
         Drive(0, 0, 0, 100);
         Drive(0, 100, 100, 100);
         Drive(100, 100, 100, 0);
@@ -293,7 +288,7 @@ public class GpsProgramTests : IDisposable
         Action<Form> enterText = d => { ((CMensajesFP.CEnterValue)d).TextIn.Text = "many"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); };
         Assert.Equal(new[] { "CEnterValue: " + mensajes.GetMsn(41) }, Press("pictureBoxDose_Click", enter150));
         Assert.Equal(150f, BackInfo.VariDosisManual);
-        Assert.Equal(Text(6, 7), Press("pictureBoxDose_Click", enterText, "OK")[1]);
+        Assert.Equal(Ui.Message(6, 7), Press("pictureBoxDose_Click", enterText, "OK")[1]);
         Assert.Equal(150f, BackInfo.VariDosisManual);
         Press("keyDose_Click");
         Press("keyDose_Click");
@@ -303,7 +298,7 @@ public class GpsProgramTests : IDisposable
         Press("keyArea_Click");
         Press("keyArea_Event3Sec", (Action<Form>)(d => { ((CMensajesFP.CEnterValue)d).TextIn.Text = "300"; ((CMensajesFP.CEnterValue)d).ButtonOK.PerformClick(); }));
         Assert.Equal(300f, BackInfo.LevelTank);
-        Assert.Equal(Text(25, 152), Press("keyArea_Event3Sec", enterText, "OK")[1]);
+        Assert.Equal(Ui.Message(25, 152), Press("keyArea_Event3Sec", enterText, "OK")[1]);
         Ui.Call(form, "UpdateDisplay", false);
         Assert.Equal("300", Shown(Ui.Get<Control>(form, "keyArea")));
 

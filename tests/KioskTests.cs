@@ -122,7 +122,7 @@ public class KioskTests : IDisposable
                 Tap(splash, 600, 400);
                 Tap(splash, 400, 200);
             }, "OK", "OK", "OK");
-            string text = GetText(58) + ": " + GetText(54);
+            string text = Ui.Message(58, 54);
             Assert.Equal(new[] { text, text, text }, missing);
 
             string logo = MakeModule(@"Logo/LogoMax.exe", "1.0.0.0");
@@ -173,7 +173,7 @@ public class KioskTests : IDisposable
     {
         using (LauncherForm admin = new LauncherForm())
         {
-            string missing = GetText(58) + ": " + GetText(344);
+            string missing = Ui.Message(58, 344);
             Assert.Equal(new[] { missing, missing, missing }, Ui.Answering(() =>
             {
                 Click(admin, "ButtonEmpresaFacturacion_Click");
@@ -244,7 +244,7 @@ public class KioskTests : IDisposable
             Ui.Answering(() => Click(admin, "ButtonKioscoReset_Click"), "Yes");
             Assert.Null(Registry.Users.OpenSubKey(Settings + "Logo"));
             var again = Ui.Answering(() => Click(admin, "ButtonKioscoReset_Click"), "Yes", "OK");
-            Assert.Equal(GetText(58) + ": " + GetText(343), again[1]);
+            Assert.Equal(Ui.Message(58, 343), again[1]);
         }
     }
 

@@ -91,11 +91,6 @@ public class MapBrowserTests : IDisposable
         return double.Parse(Ui.Get<string>(Ui.Get<Control>(browser, key), "dato"), CultureInfo.InvariantCulture);
     }
 
-    private static string Text(int title, int message)
-    {
-        return _GetStringIdioma.GetStringIdioma.GetString(0, title) + ": " + _GetStringIdioma.GetStringIdioma.GetString(0, message);
-    }
-
     private System.Collections.Generic.List<string> Press(string handler, params object[] answers)
     {
         return Ui.Answering(() => Ui.Call(browser, handler, null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)), answers);
@@ -124,7 +119,7 @@ public class MapBrowserTests : IDisposable
     {
         Action<Form> lote1 = f => { ((CMensajesFP.CCargarText)f).TextIn.Text = "lote1"; f.Close(); };
         Action<Form> lote3 = f => { ((CMensajesFP.CCargarText)f).TextIn.Text = "lote3"; f.Close(); };
-        Assert.Equal(Text(31, 32), Press("buttonNew_MouseDown", "Yes", lote1, "OK")[2]);
+        Assert.Equal(Ui.Message(31, 32), Press("buttonNew_MouseDown", "Yes", lote1, "OK")[2]);
         Assert.Equal(GestionMapStates.Inerte, browser.ResuKeyGestionMap);
         Assert.Equal(2, Press("buttonNew_MouseDown", "Yes", lote3).Count);
         Assert.Equal(GestionMapStates.New, browser.ResuKeyGestionMap);
@@ -135,11 +130,11 @@ public class MapBrowserTests : IDisposable
     [Fact]
     public void OpenAndExitReportWhatWasChosen()
     {
-        Assert.Equal(new[] { Text(27, 34) }, Press("buttonOpen_MouseDown", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 34) }, Press("buttonOpen_MouseDown", "OK"));
         Select("lote2");
         Press("buttonOpen_MouseDown", "No");
         Assert.Equal(GestionMapStates.Inerte, browser.ResuKeyGestionMap);
-        Assert.Equal(new[] { Text(27, 33) }, Press("buttonOpen_MouseDown", "Yes"));
+        Assert.Equal(new[] { Ui.Message(27, 33) }, Press("buttonOpen_MouseDown", "Yes"));
         Assert.Equal(GestionMapStates.Open, browser.ResuKeyGestionMap);
         Assert.Equal("lote2", browser.ItemSelected);
         // Exit keeps Open; from a plain visit it reports Inerte.
@@ -154,9 +149,9 @@ public class MapBrowserTests : IDisposable
     [Fact]
     public void ResetClearsTheSelectedMapsWorkAndFigures()
     {
-        Assert.Equal(new[] { Text(27, 34) }, Press("buttonReset_Click", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 34) }, Press("buttonReset_Click", "OK"));
         Select("lote1");
-        Assert.Equal(new[] { Text(27, 141), Text(27, 139) }, Press("buttonReset_Click", "OK", "Yes"));
+        Assert.Equal(new[] { Ui.Message(27, 141), Ui.Message(27, 139) }, Press("buttonReset_Click", "OK", "Yes"));
         Assert.Equal(0, Figure("keyHectaresWorked"));
         Assert.Equal(0, Figure("keyCoverage"));
         Assert.True(MapJob.LoadListsFromFileV1("lote1"));
@@ -170,7 +165,7 @@ public class MapBrowserTests : IDisposable
     {
         Press("buttonDeleteAll_MouseDown", "No");
         Assert.Equal(2, List.Items.Count);
-        Assert.Equal(new[] { Text(231, 28) }, Press("buttonDeleteAll_MouseDown", "Yes"));
+        Assert.Equal(new[] { Ui.Message(231, 28) }, Press("buttonDeleteAll_MouseDown", "Yes"));
         Assert.Empty(List.Items);
         Assert.Empty(Directory.GetFiles(dir));
     }
@@ -190,7 +185,7 @@ public class MapBrowserTests : IDisposable
     [Fact]
     public void FullScreenNeedsOneMapAndTogglesTheList()
     {
-        Assert.Equal(new[] { Text(27, 3) }, Ui.Answering(() => Ui.Click(browser, "SelectItemFP_Click"), "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 3) }, Ui.Answering(() => Ui.Click(browser, "SelectItemFP_Click"), "OK"));
         Ui.Click(browser, "SelectItemFP_Click");
         Select("lote1");
         Ui.Click(browser, "SelectItemFP_Click");
@@ -204,16 +199,16 @@ public class MapBrowserTests : IDisposable
     [Fact]
     public void RenameDeleteAndExportAskFirstAndNeedOneMap()
     {
-        Assert.Equal(new[] { Text(27, 34) }, Press("buttonRename_Click", "OK"));
-        Assert.Equal(new[] { Text(27, 3) }, Press("buttonDeleteOne_MouseDown", "OK"));
-        Assert.Equal(new[] { Text(27, 3) }, Press("buttonExport_Click", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 34) }, Press("buttonRename_Click", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 3) }, Press("buttonDeleteOne_MouseDown", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 3) }, Press("buttonExport_Click", "OK"));
         Select("lote1");
-        Assert.Equal(new[] { Text(27, 140) }, Press("buttonRename_Click", "No"));
-        Assert.Equal(new[] { Text(27, 28) }, Press("buttonDeleteOne_MouseDown", "No"));
+        Assert.Equal(new[] { Ui.Message(27, 140) }, Press("buttonRename_Click", "No"));
+        Assert.Equal(new[] { Ui.Message(27, 28) }, Press("buttonDeleteOne_MouseDown", "No"));
         Assert.Equal(2, List.Items.Count);
         // Export enlarges the map first, then needs the USB folder.
         Assert.Empty(Press("buttonExport_Click"));
         Assert.False(List.Visible);
-        Assert.Equal(new[] { Text(27, 133) }, Press("buttonExport_Click", "OK"));
+        Assert.Equal(new[] { Ui.Message(27, 133) }, Press("buttonExport_Click", "OK"));
     }
 }

@@ -126,6 +126,14 @@ public static class Ui
     }
 
     /// <summary>
+    /// How a message box of the message table reads in Spanish: "title: text".
+    /// </summary>
+    public static string Message(int title, int message)
+    {
+        return _GetStringIdioma.GetStringIdioma.GetString(0, title) + ": " + _GetStringIdioma.GetStringIdioma.GetString(0, message);
+    }
+
+    /// <summary>
     /// Lets the form's timers and events run for the given time.
     /// </summary>
     public static void Wait(int milliseconds)

@@ -211,15 +211,7 @@ namespace _TeclaFP
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Image back = selectImage ? ImageBack2 : ImageBack1;
-            if (back != null)
-            {
-                g.DrawImage(back, ClientRectangle);
-            }
-            if (ImageAux != null)
-            {
-                g.DrawImage(ImageAux, (Width - ImageAux.Width) / 2, (Height - ImageAux.Height) / 2, ImageAux.Width, ImageAux.Height);
-            }
+            PaintBack(g, this, selectImage ? ImageBack2 : ImageBack1, ImageAux);
             Draw(g, title1Text, Title1Font, Title1Color, (Width - g.MeasureString(title1Text, Title1Font).Width) / 2, Title1OrigenY);
             if (!modoDisplay)
             {
@@ -237,7 +229,22 @@ namespace _TeclaFP
             base.OnPaint(e);
         }
 
-        private static void Draw(Graphics g, string text, Font font, Color color, float x, int y)
+        /// <summary>
+        /// The key's back image over the whole key and its aux image centred, when they are given.
+        /// </summary>
+        internal static void PaintBack(Graphics g, Control key, Image back, Image aux)
+        {
+            if (back != null)
+            {
+                g.DrawImage(back, key.ClientRectangle);
+            }
+            if (aux != null)
+            {
+                g.DrawImage(aux, (key.Width - aux.Width) / 2, (key.Height - aux.Height) / 2, aux.Width, aux.Height);
+            }
+        }
+
+        internal static void Draw(Graphics g, string text, Font font, Color color, float x, float y)
         {
             using (SolidBrush brush = new SolidBrush(color))
             {

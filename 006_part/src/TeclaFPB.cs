@@ -48,22 +48,14 @@ namespace _TeclaFP_B_V1
                 g.FillRectangle(rotulo, 0, 0, Width, URotuloHeight);
             }
             SizeF t = g.MeasureString(title, UTitleFont);
-            Draw(g, title, UTitleFont, UTitleColor, (Width - t.Width) / 2, (URotuloHeight - t.Height) / 2);
+            _TeclaFP.TeclaFP.Draw(g, title, UTitleFont, UTitleColor, (Width - t.Width) / 2, (URotuloHeight - t.Height) / 2);
             SizeF d = g.MeasureString(dato, UDatoFont);
             SizeF u = g.MeasureString(unit, UUnitFont);
             float x = (Width - d.Width - UMargenDatoUnit - u.Width) / 2;
             float y = (URotuloHeight + Height) / 2f;
-            Draw(g, dato, UDatoFont, UDatoColor, x, y - d.Height / 2);
-            Draw(g, unit, UUnitFont, UUnitColor, x + d.Width + UMargenDatoUnit, y - u.Height / 2);
+            _TeclaFP.TeclaFP.Draw(g, dato, UDatoFont, UDatoColor, x, y - d.Height / 2);
+            _TeclaFP.TeclaFP.Draw(g, unit, UUnitFont, UUnitColor, x + d.Width + UMargenDatoUnit, y - u.Height / 2);
             base.OnPaint(e);
-        }
-
-        private static void Draw(Graphics g, string text, Font font, Color color, float x, float y)
-        {
-            using (SolidBrush brush = new SolidBrush(color))
-            {
-                g.DrawString(text, font, brush, x, y);
-            }
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using _TeclaFP;
 
 namespace _TeclasFPRo
 {
@@ -76,18 +77,10 @@ namespace _TeclasFPRo
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Image back = selectImage ? ImageBack2 : ImageBack1;
-            if (back != null)
-            {
-                g.DrawImage(back, ClientRectangle);
-            }
-            if (ImageAux != null)
-            {
-                g.DrawImage(ImageAux, (Width - ImageAux.Width) / 2, (Height - ImageAux.Height) / 2, ImageAux.Width, ImageAux.Height);
-            }
+            TeclaFP.PaintBack(g, this, selectImage ? ImageBack2 : ImageBack1, ImageAux);
             if (datoText.Length == 0)
             {
-                Draw(g, Title1Text, Title1Font, Title1Color, (Width - g.MeasureString(Title1Text, Title1Font).Width) / 2, Title1OrigenY);
+                TeclaFP.Draw(g, Title1Text, Title1Font, Title1Color, (Width - g.MeasureString(Title1Text, Title1Font).Width) / 2, Title1OrigenY);
             }
             else
             {
@@ -101,24 +94,16 @@ namespace _TeclasFPRo
                 float x = w0 > Width ? -offset : (Width - w0 - w1 - w2) / 2;
                 if (!ModoDisplay)
                 {
-                    Draw(g, datoText, Dato1Font, Dato1Color, x, Dato1OrigenY);
+                    TeclaFP.Draw(g, datoText, Dato1Font, Dato1Color, x, Dato1OrigenY);
                 }
                 else
                 {
-                    Draw(g, datoText, Dato0Font, Dato0Color, x, Dato0OrigenY);
-                    Draw(g, Unit0Text, Unit0Font, Unit0Color, x + w0 + MargenInterTexts, Unit0OrigenY);
-                    Draw(g, Unit1Text, Unit1Font, Unit1Color, x + w0 + w1 + MargenInterTexts, Unit1OrigenY);
+                    TeclaFP.Draw(g, datoText, Dato0Font, Dato0Color, x, Dato0OrigenY);
+                    TeclaFP.Draw(g, Unit0Text, Unit0Font, Unit0Color, x + w0 + MargenInterTexts, Unit0OrigenY);
+                    TeclaFP.Draw(g, Unit1Text, Unit1Font, Unit1Color, x + w0 + w1 + MargenInterTexts, Unit1OrigenY);
                 }
             }
             base.OnPaint(e);
-        }
-
-        private static void Draw(Graphics g, string text, Font font, Color color, float x, int y)
-        {
-            using (SolidBrush brush = new SolidBrush(color))
-            {
-                g.DrawString(text, font, brush, x, y);
-            }
         }
     }
 }
