@@ -53,6 +53,8 @@ public class GpsProgramTests : IDisposable
     /// </summary>
     private List<string> Start()
     {
+        // A program just started has no reference yet.
+        Gps.PointReferenceGrade = new CPointF();
         var shown = Ui.Answering(() => form = new MainForm(), "OK", "OK", "OK", "OK", "OK");
         Ui.Get<Timer>(form, "timerMain").Enabled = false;
         return shown;
@@ -114,16 +116,22 @@ public class GpsProgramTests : IDisposable
     }
 
     /// <summary>
-    /// The program behind its check, a fix at (0, 0), and play pressed: a new job, mapping.
+    /// The program behind its check, fixes at (0, 0), and play pressed: a new job, mapping.
     /// </summary>
-    private List<string> Begin()
+    private List<string> Begin(int fixes = 1)
     {
         Start();
         Gps.IsSignAvailable = true;
-        Fix(0, 0, 0);
+        for (int i = 0; i < fixes; i++)
+        {
+            Fix(0, 0, 0);
+        }
         var shown = Press("buttonPlay_MouseDown", "Yes");
         // The job's reference is taken at play: the next fix is (0, 0).
-        Fix(0, 0, 0);
+        for (int i = 0; i < fixes; i++)
+        {
+            Fix(0, 0, 0);
+        }
         return shown;
     }
 
@@ -171,7 +179,9 @@ public class GpsProgramTests : IDisposable
     [Fact]
     public void PlayMakesANamedJobThatMapsAndStopSavesIt()
     {
-        Assert.Equal(new[] { Ui.Message(16, 24) }, Begin());
+        // Sixteen fixes before play take the three-second position check past while there is no
+        // reference yet; as many after play take MainForm's reference check past.
+        Assert.Equal(new[] { Ui.Message(16, 24) }, Begin(16));
         string job = mensajes.GetMsn(39) + "00";
         Assert.Equal(job, BackInfo.FileToJob);
         Assert.True(WorkState.IsPlaying);

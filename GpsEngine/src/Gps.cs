@@ -183,6 +183,7 @@ namespace _Gps
         {
             PointReferenceGrade = PointCurrentGradesAbolute;
             ReferenceActive = true;
+            ReferenceDistanceOk = true;
             Posicion();
         }
 
