@@ -76,6 +76,15 @@ public class MapJobTests : IDisposable
         return Ui.Get<List<PointF>>(Strips()[strip], side);
     }
 
+    /// <summary>
+    /// Where the strip's right edge ends, north-south.
+    /// </summary>
+    private static double Last(int strip)
+    {
+        List<PointF> right = Edge(strip, "Right");
+        return right[right.Count - 1].Y;
+    }
+
     private static void Near(float x, float y, PointF p)
     {
         Assert.True(Math.Abs(p.X - x) < 0.01 && Math.Abs(p.Y - y) < 0.01, p.ToString());
@@ -142,20 +151,19 @@ public class MapJobTests : IDisposable
         MapJob.PointCurrentRelative = new CPointF(0, 0);
         MapJob.PlayMapeo = true;
         Drive(0, 0, 0, 100);
-        MapJob.PlayMapeo = false;
-        // Each section its own strip; none switched itself off.
-        Assert.Equal(3, MapJob.DiscrPolygonAll);
+        // Each section its own strip, still in process; none switched itself off.
+        Assert.Equal(new[] { true, true, true }, MapJob.GetSectionsActiveV0());
 
-        // Back southward 6 m over: the right section (x 0..4) lies on the pass, the middle one
-        // (x 4..8) half (not more), the left one (x 8..12) not at all.
+        // Back southward 6 m over, without a pause: the right section (x 0..4) lies on the pass,
+        // the middle one (x 4..8) half (not more), the left one (x 8..12) not at all.
         Drive(0, 100, 6, 100);
-        Drive(6, 100, 6, 95);
+        Drive(6, 100, 6, 80);
         Assert.Equal(new[] { true, true, false }, MapJob.GetSectionsActiveV0());
-        MapJob.PlayMapeo = true;
-        Drive(6, 95, 6, 10);
+        Drive(6, 80, 6, 10);
         MapJob.PlayMapeo = false;
-        Assert.Equal(5, MapJob.DiscrPolygonAll);
-        Assert.Equal(new double[] { 8, 12, 4, 8 }, new double[] { Ui.Get<float>(Strips()[3], "Xmin"), Ui.Get<float>(Strips()[3], "Xmax"), Ui.Get<float>(Strips()[4], "Xmin"), Ui.Get<float>(Strips()[4], "Xmax") }, new Tolerance());
+        // The right section's strip ended on the pass; the other two recorded the way back.
+        Assert.Equal(3, MapJob.DiscrPolygonAll);
+        Assert.Equal(new double[] { 97, 10, 10 }, new double[] { Last(0), Last(1), Last(2) }, new Tolerance());
         Assert.True(MapJob.SectionsAnyActive);
 
         // Only the strips near the machine are tested.
@@ -164,7 +172,7 @@ public class MapJobTests : IDisposable
         Assert.Equal(0, MapJob.DiscrPolygonActives);
         MapJob.PointCurrentRelative = new CPointF(0, 40);
         MapJob.UpdateDiscriminate();
-        Assert.Equal(5, MapJob.DiscrPolygonActives);
+        Assert.Equal(3, MapJob.DiscrPolygonActives);
         Drive(0, 40, 0, 50);
         Assert.Equal(new[] { false, false, false }, MapJob.GetSectionsActiveV0());
         Assert.False(MapJob.SectionsAnyActive);

@@ -34,13 +34,14 @@ namespace _MapJob
         private const int Samples = 20;
 
         /// <summary>
-        /// A strip: cross-section i joins Left[i] and Right[i]; C0, C1 are the machine points of
-        /// the last two cross-sections.
+        /// A strip: cross-section i joins Left[i] and Right[i], and Boxes[i] bounds cross-sections
+        /// 0 to i; C0, C1 are the machine points of the last two cross-sections.
         /// </summary>
         private class Strip
         {
             public List<PointF> Left = new List<PointF>();
             public List<PointF> Right = new List<PointF>();
+            public List<RectangleF> Boxes = new List<RectangleF>();
             public PointF C0;
             public PointF C1;
             public float Xmin = float.MaxValue;
@@ -459,6 +460,7 @@ namespace _MapJob
             {
                 s.Left.RemoveAt(n - 1);
                 s.Right.RemoveAt(n - 1);
+                s.Boxes.RemoveAt(n - 1);
                 count--;
             }
             else
@@ -488,6 +490,7 @@ namespace _MapJob
                 s.Ymin = Math.Min(s.Ymin, q.Y);
                 s.Ymax = Math.Max(s.Ymax, q.Y);
             }
+            s.Boxes.Add(RectangleF.FromLTRB(s.Xmin, s.Ymin, s.Xmax, s.Ymax));
         }
 
         private static void Expand(PointF q)
@@ -544,7 +547,8 @@ namespace _MapJob
         }
 
         /// <summary>
-        /// How much of the segment l-r (percent) lies on the ended strips near the machine.
+        /// How much of the segment l-r (percent) lies on the ended strips near the machine, or on
+        /// the strips in process behind their newest stretch.
         /// </summary>
         private static float CoveredPorcent(PointF l, PointF r)
         {
@@ -564,24 +568,80 @@ namespace _MapJob
         {
             foreach (Strip s in near)
             {
-                if (p.X < s.Xmin || p.X > s.Xmax || p.Y < s.Ymin || p.Y > s.Ymax)
+                if (Inside(p, s, s.Left.Count))
                 {
-                    continue;
+                    return true;
                 }
-                for (int i = 0; i + 1 < s.Left.Count; i++)
+            }
+            foreach (Strip s in inProcess)
+            {
+                PointF l, r;
+                int n;
+                if (s != null && (n = Behind(s, out l, out r)) > 0 && (Inside(p, s, n) || Quad(p, s.Left[n - 1], l, r, s.Right[n - 1])))
                 {
-                    bool inside = false;
-                    Crossing(p, s.Left[i], s.Left[i + 1], ref inside);
-                    Crossing(p, s.Left[i + 1], s.Right[i + 1], ref inside);
-                    Crossing(p, s.Right[i + 1], s.Right[i], ref inside);
-                    Crossing(p, s.Right[i], s.Left[i], ref inside);
-                    if (inside)
-                    {
-                        return true;
-                    }
+                    return true;
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// p lies on the strip between its first n cross-sections.
+        /// </summary>
+        private static bool Inside(PointF p, Strip s, int n)
+        {
+            RectangleF box = n > 1 ? s.Boxes[n - 1] : RectangleF.Empty;
+            if (p.X < box.Left || p.X > box.Right || p.Y < box.Top || p.Y > box.Bottom)
+            {
+                return false;
+            }
+            for (int i = 0; i + 1 < n; i++)
+            {
+                if (Quad(p, s.Left[i], s.Left[i + 1], s.Right[i + 1], s.Right[i]))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static bool Quad(PointF p, PointF l0, PointF l1, PointF r1, PointF r0)
+        {
+            bool inside = false;
+            Crossing(p, l0, l1, ref inside);
+            Crossing(p, l1, r1, ref inside);
+            Crossing(p, r1, r0, ref inside);
+            Crossing(p, r0, l0, ref inside);
+            return inside;
+        }
+
+        /// <summary>
+        /// The strip less its newest stretch, one work width of path (along the cross-sections'
+        /// middles), the ground being laid under the boom: its first n cross-sections and l-r
+        /// cut across between the n-th and the next.
+        /// </summary>
+        private static int Behind(Strip s, out PointF l, out PointF r)
+        {
+            float rest = WidthWork;
+            for (int i = s.Left.Count - 1; i > 0; i--)
+            {
+                float d = Distance(Middle(s, i), Middle(s, i - 1));
+                if (d >= rest)
+                {
+                    float t = rest / d;
+                    l = new PointF(s.Left[i].X + (s.Left[i - 1].X - s.Left[i].X) * t, s.Left[i].Y + (s.Left[i - 1].Y - s.Left[i].Y) * t);
+                    r = new PointF(s.Right[i].X + (s.Right[i - 1].X - s.Right[i].X) * t, s.Right[i].Y + (s.Right[i - 1].Y - s.Right[i].Y) * t);
+                    return i;
+                }
+                rest -= d;
+            }
+            l = r = PointF.Empty;
+            return 0;
+        }
+
+        private static CPointF Middle(Strip s, int i)
+        {
+            return new CPointF((s.Left[i].X + s.Right[i].X) / 2, (s.Left[i].Y + s.Right[i].Y) / 2);
         }
 
         /// <summary>
