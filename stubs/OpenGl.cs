@@ -55,7 +55,7 @@ namespace _OpenGL
         }
 
         /// <summary>
-        /// Sets the viewport, in the owner's client pixels.
+        /// Sets the viewport, in the owner's client pixels, y counted from the bottom.
         /// </summary>
         public static void EstablecerTamañoPantalla(int x, int y, int width, int height)
         {
@@ -103,7 +103,7 @@ namespace _OpenGL
             {
                 using (Graphics g = owner.CreateGraphics())
                 {
-                    g.DrawImage(Frame, viewport.X, viewport.Y);
+                    g.DrawImage(Frame, viewport.X, Top());
                 }
             }
         }
@@ -112,8 +112,16 @@ namespace _OpenGL
         {
             if (Frame != null)
             {
-                e.Graphics.DrawImage(Frame, viewport.X, viewport.Y);
+                e.Graphics.DrawImage(Frame, viewport.X, Top());
             }
+        }
+
+        /// <summary>
+        /// The viewport's top, from the top of the owner's client area.
+        /// </summary>
+        private static int Top()
+        {
+            return owner.ClientSize.Height - viewport.Y - viewport.Height;
         }
 
         /// <summary>
