@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
@@ -320,6 +321,37 @@ public class GpsProgramTests : IDisposable
         Press("keyTime_Event3Sec", "Yes");
         Ui.Call(form, "UpdateDisplay", false);
         Assert.Equal("0", Shown(Ui.Get<Control>(form, "keyTime")));
+    }
+
+    [Fact]
+    public void CameraOpensWithItsCloseBarOnTopAndCloses()
+    {
+        string camera = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CamaraFP5.exe");
+        Start();
+        Assert.Equal(new[] { Ui.Message(59, 54) }, Press("buttonCamera_Click", "OK"));
+        Ui.MakeExe(camera, "class M { static void Main() { System.Threading.Thread.Sleep(60000); } }");
+        try
+        {
+            // The refused form let its controls go: its own layout, built again, stacks them as
+            // the program does, the section panel over the camera's close bar.
+            Ui.Call(form, "InitializeComponent");
+            Panel bar = Ui.Get<Panel>(form, "panelCamara");
+            Press("buttonCamera_Click");
+            Process process = Ui.Get<CWinceSpecial.CTalkBar>(form, "talkBar").Camara;
+            Assert.False(process.HasExited);
+            Assert.Equal(0, form.Controls.GetChildIndex(bar));
+            Assert.Equal(Ui.Get<Control>(form, "panelCorteVirtual").Bounds, bar.Bounds);
+            // The bar's own visibility: the form itself is never shown.
+            Assert.True(Ui.Get<bool>(bar, "is_visible"));
+
+            Press("buttonCloseCamera_Click");
+            Assert.True(process.WaitForExit(10000));
+            Assert.False(Ui.Get<bool>(bar, "is_visible"));
+        }
+        finally
+        {
+            File.Delete(camera);
+        }
     }
 
     [Fact]

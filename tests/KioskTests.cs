@@ -1,11 +1,9 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using Microsoft.CSharp;
 using Microsoft.Win32;
 using Xunit;
 
@@ -35,12 +33,7 @@ public class KioskTests : IDisposable
     {
         string exe = Path.Combine(Base, relativePath);
         Directory.CreateDirectory(Path.GetDirectoryName(exe));
-        CompilerParameters options = new CompilerParameters();
-        options.GenerateExecutable = true;
-        options.OutputAssembly = exe;
-        CompilerResults result = new CSharpCodeProvider().CompileAssemblyFromSource(options,
-            "[assembly: System.Reflection.AssemblyVersion(\"" + version + "\")] class M { static void Main() { System.IO.File.WriteAllText(@\"" + exe + ".ran\", \"ran\"); } }");
-        Assert.Empty(result.Errors);
+        Ui.MakeExe(exe, "[assembly: System.Reflection.AssemblyVersion(\"" + version + "\")] class M { static void Main() { System.IO.File.WriteAllText(@\"" + exe + ".ran\", \"ran\"); } }");
         made.Add(exe);
         return exe;
     }

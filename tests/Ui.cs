@@ -1,10 +1,12 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.CSharp;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -199,6 +201,17 @@ public static class Ui
     public static object Click(object target, string handler)
     {
         return Call(target, handler, null, EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// A small managed program built from the source at exe.
+    /// </summary>
+    public static void MakeExe(string exe, string source)
+    {
+        CompilerParameters options = new CompilerParameters();
+        options.GenerateExecutable = true;
+        options.OutputAssembly = exe;
+        Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(options, source).Errors);
     }
 
     public static string TempDir()

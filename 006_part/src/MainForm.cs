@@ -2806,6 +2806,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 talkBar.CamaraOpen(BackInfo.PathRunApplication + "/CamaraFP5.exe");
                 WorkState.CameraMovePending = true;
                 panelCamara.Visible = true;
+                panelCamara.BringToFront();
             }
             else
             {
