@@ -180,8 +180,8 @@ public class GpsProgramTests : IDisposable
     [Fact]
     public void PlayMakesANamedJobThatMapsAndStopSavesIt()
     {
-        // Sixteen fixes before play take the three-second position check past while there is no
-        // reference yet; as many after play take MainForm's reference check past.
+        // Sixteen fixes before play run past the three-second position check while there is no
+        // reference yet; as many after play run past MainForm's reference check.
         Assert.Equal(new[] { Ui.Message(16, 24) }, Begin(16));
         string job = mensajes.GetMsn(39) + "00";
         Assert.Equal(job, BackInfo.FileToJob);
