@@ -180,13 +180,16 @@ public class MapBrowserTests : IDisposable
         Ui.Get<RadioButton>(browser, "radioHead").Checked = true;
         Assert.True(MapJob.LoadListsFromFileV1("lote1"));
         Assert.Equal((int)TypeCuves.Head, MapJob.MainFileHeader.TypeGuie);
+        Ui.Get<RadioButton>(browser, "radioFreeLine").Checked = true;
+        Assert.True(MapJob.LoadListsFromFileV1("lote1"));
+        Assert.Equal((int)TypeCuves.FreeLine, MapJob.MainFileHeader.TypeGuie);
     }
 
     [Fact]
     public void FullScreenNeedsOneMapAndTogglesTheList()
     {
+        // Refused with no map chosen, the next click still enlarges.
         Assert.Equal(new[] { Ui.Message(27, 3) }, Ui.Answering(() => Ui.Click(browser, "SelectItemFP_Click"), "OK"));
-        Ui.Click(browser, "SelectItemFP_Click");
         Select("lote1");
         Ui.Click(browser, "SelectItemFP_Click");
         Assert.False(List.Visible);

@@ -457,6 +457,7 @@ namespace _SelectItemFP
             radioFreeLine.TabIndex = 14;
             radioFreeLine.TabStop = false;
             radioFreeLine.Text = g.be(1629449950);
+            radioFreeLine.CheckedChanged += new EventHandler(radioFreeLine_CheckedChanged);
             radioHead.BackColor = Color.White;
             radioHead.Font = new Font(g.be(1629448842), 12F, FontStyle.Bold);
             radioHead.Location = new Point(3, 61);
@@ -624,13 +625,13 @@ namespace _SelectItemFP
                 // example, 30 ha worked on a 25 ha map gives 120, shown as 100. A map area of zero
                 // makes the ratio Infinity or NaN, which is shown as 0.
                 coverage = (infoExtra.Lote.Hectareas * 100) / CurvaClass.Hectareas;
-                if (coverage > 100)
-                {
-                    coverage = 100;
-                }
                 if (double.IsInfinity(coverage) || double.IsNaN(coverage))
                 {
                     coverage = 0;
+                }
+                if (coverage > 100)
+                {
+                    coverage = 100;
                 }
                 keyCoverage.UDato = coverage.ToString(g.be(1629448234));
                 // Overlap is the same ratio, but only the part above 100 counts: 120 shows 20, and
@@ -730,7 +731,7 @@ namespace _SelectItemFP
                     if (listView1.SelectedIndices.Count == 1)
                     {
                         string target = BackInfo.DriveUSB + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449300);
-                        if (File.Exists(target + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449609)))
+                        if (File.Exists(BackInfo.DriveUSB + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449609)))
                         {
                             if (messages.MostrarSiNo(BackInfo.Idioma, 27, 135))
                             {
@@ -839,11 +840,12 @@ namespace _SelectItemFP
                 {
                     graphics.Dispose();
                 }
+                // The screen DC obtained with a null window handle is released once the copy is
+                // done, even when it fails.
+                ReleaseDC(IntPtr.Zero, screenDc);
             }
             bitmap.Save(fileName + g.be(1629449609), ImageFormat.Jpeg);
-            // The screen DC obtained with a null window handle is released only after the save; an
-            // exception in the copy or the save skips this release.
-            ReleaseDC(IntPtr.Zero, screenDc);
+            bitmap.Dispose();
         }
 
         private void ConfigureMap()
@@ -908,6 +910,16 @@ namespace _SelectItemFP
             if (radioHead.Checked)
             {
                 guideType = TypeCuves.Head;
+                MapJob.MainFileHeader.TypeGuie = (int)guideType;
+                MapJob.SaveListsToFileV1(false);
+            }
+        }
+
+        private void radioFreeLine_CheckedChanged(object sender, EventArgs e)
+        {
+            if (radioFreeLine.Checked)
+            {
+                guideType = TypeCuves.FreeLine;
                 MapJob.MainFileHeader.TypeGuie = (int)guideType;
                 MapJob.SaveListsToFileV1(false);
             }
@@ -1095,6 +1107,7 @@ namespace _SelectItemFP
                 }
                 else
                 {
+                    fullScreenMap = false;
                     messages.MostrarOK(BackInfo.Idioma, 27, 3);
                 }
             }
@@ -1129,8 +1142,9 @@ namespace _SelectItemFP
         {
             Close();
             // Close is delayed by timerClose so that the hidden, blanked screen gets painted
-            // first; the refresh timer is stopped so it cannot fire after closing.
+            // first; both timers are stopped so they cannot fire after closing.
             timerRefresh.Enabled = false;
+            timerClose.Enabled = false;
         }
 
         private void buttonDeleteMenu_MouseDown(object sender, MouseEventArgs e)
@@ -1181,6 +1195,10 @@ namespace _SelectItemFP
                     if (File.Exists(pathWorks + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449700)))
                     {
                         File.Delete(pathWorks + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449700));
+                    }
+                    if (File.Exists(pathWorks + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449628)))
+                    {
+                        File.Delete(pathWorks + g.be(1629449300) + listView1.Items[listView1.SelectedIndices[0]].Text + g.be(1629449628));
                     }
                     FillList();
                 }
