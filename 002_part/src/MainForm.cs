@@ -41,7 +41,7 @@ public sealed class MainForm : Form
 	// Methods
 	public int PowerOff()
 	{
-		return SetSystemPowerState((string) null, 0x10000, 0x1000);
+		return SetSystemPowerState((string) null, 0x20000, 0x1000);
 	}
 
 	public int Suspend()
@@ -56,7 +56,7 @@ public sealed class MainForm : Form
 
 	public int Idle()
 	{
-		return SetSystemPowerState((string) null, 0x20000, 0x1000);
+		return SetSystemPowerState((string) null, 0x100000, 0x1000);
 	}
 
 	/// <summary>
@@ -230,7 +230,11 @@ public sealed class MainForm : Form
 				// not on every tick.
 				if (this.primaryFolderAvailable)
 				{
-					this.sourceFileList.Items.Clear();
+					// The list is the other folder's when that was loaded last.
+					if (this.sourceDirectory == AppPaths.ce)
+					{
+						this.sourceFileList.Items.Clear();
+					}
 					this.primaryFolderButton.Text = StringTable.bh(-1596916615);
 					this.primaryFolderButton.Enabled = false;
 				}
@@ -274,7 +278,10 @@ public sealed class MainForm : Form
 			{
 				if (this.secondaryFolderAvailable)
 				{
-					this.sourceFileList.Items.Clear();
+					if (this.sourceDirectory == AppPaths.cf)
+					{
+						this.sourceFileList.Items.Clear();
+					}
 					this.secondaryFolderButton.Text = StringTable.bh(-1596916732);
 					this.secondaryFolderButton.Enabled = false;
 				}
