@@ -724,11 +724,17 @@ public sealed class SplashForm : System.Windows.Forms.Form
 	{
 		if (Portada == true)
 		{
-			e.Graphics.DrawImage(new Bitmap(Empresa + @"/Logo/Portada.jpg"), 0, 0);
+			using (Bitmap image = new Bitmap(Empresa + @"/Logo/Portada.jpg"))
+			{
+				e.Graphics.DrawImage(image, 0, 0);
+			}
 		}
 		else
 		{
-			e.Graphics.DrawImage(new Bitmap(Empresa + @"/Logo/Portada2.jpg"), 0, 0);
+			using (Bitmap image = new Bitmap(Empresa + @"/Logo/Portada2.jpg"))
+			{
+				e.Graphics.DrawImage(image, 0, 0);
+			}
 		}
 	}
 	
