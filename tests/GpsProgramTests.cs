@@ -18,6 +18,7 @@ using Xunit;
 public class GpsProgramTests : IDisposable
 {
     private static readonly string Works = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MapApplication");
+    private static readonly CultureInfo Culture = CultureInfo.CurrentCulture;
     private MainForm form;
     private int segundo;
 
@@ -47,6 +48,7 @@ public class GpsProgramTests : IDisposable
         }
         BackInfo.ValoresFabrica();
         BackInfo.SaveToRegistry();
+        CultureInfo.CurrentCulture = Culture;
     }
 
     /// <summary>
@@ -180,12 +182,19 @@ public class GpsProgramTests : IDisposable
     [Fact]
     public void PlayMakesANamedJobThatMapsAndStopSavesIt()
     {
+        // A device set up in Spanish, with decimal commas.
+        CultureInfo.CurrentCulture = new CultureInfo("es-ES");
         // Sixteen fixes before play run past the three-second position check while there is no
         // reference yet; as many after play run past MainForm's reference check.
         Assert.Equal(new[] { Ui.Message(16, 24) }, Begin(16));
         string job = mensajes.GetMsn(39) + "00";
         Assert.Equal(job, BackInfo.FileToJob);
         Assert.True(WorkState.IsPlaying);
+        // The area key shows the tank level meanwhile.
+        Press("keyArea_Click");
+        Press("keyArea_Click");
+        // Pressed between fixes, the display reads no signal; a GGA fix would bring it back.
+        Gps.IsSignAvailable = true;
         Drive(0, 0, 0, 60);
         int cross = MapJob.CountPointMap();
         Assert.InRange(MapJob.MainFileHeader.BoundingBoxYmax - MapJob.MainFileHeader.BoundingBoxYmin, 59, 61);
@@ -195,6 +204,10 @@ public class GpsProgramTests : IDisposable
         Tick(11);
         Assert.True(MapJob.LoadListsFromFileV1(job));
         Assert.Equal(cross, MapJob.CountPointMap());
+        _InfoExtraShp.InfoExtra lote = new _InfoExtraShp.InfoExtra(Works);
+        lote.GetLoteFromFile(job);
+        Assert.True(lote.Lote.Hectareas > 0);
+        Assert.Equal(Ui.Get<float>(form, "workedArea"), lote.Lote.Hectareas);
 
         Press("buttonPlay_MouseDown");
         Assert.False(WorkState.IsPlaying);
@@ -203,6 +216,28 @@ public class GpsProgramTests : IDisposable
         Assert.Equal(new[] { "x,y,time,kmh,ancho,Dosis", "x,y,time,kmh,ancho,L/Ha" }, new[] { log[0], log[1] });
         Assert.True(log.Length > 2);
         Assert.StartsWith("-63.0", log[2]);
+        Assert.Equal(6, log[2].Split(',').Length);
+    }
+
+    [Fact]
+    public void ASettingsChangeThatCannotReopenTheJobLeavesItsFileAsSaved()
+    {
+        BackInfo.DistanceOutReference = 0.05;
+        BackInfo.TimerSaveMapshp = 1;
+        BackInfo.SaveToRegistry();
+        Begin();
+        Drive(0, 0, 0, 40);
+        Press("buttonPlay_MouseDown");
+        Tick(2);
+        string any = Path.Combine(Works, BackInfo.FileToJob + ".any");
+        string saved = File.ReadAllText(any);
+        // 100 m from the job's reference, over the 50 m allowed: the job can't be opened again.
+        Fix(0, 100, 0);
+        Action<Form> ok = dialog => ((SettingsForm)dialog).buttonOK.PerformClick();
+        Assert.Equal(Ui.Message(25, 286), Press("buttonConfig_MouseDown", ok, "OK")[1]);
+        Assert.False(WorkState.JobOpen);
+        Tick(4);
+        Assert.Equal(saved, File.ReadAllText(any));
     }
 
     [Fact]

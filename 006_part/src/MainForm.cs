@@ -1680,9 +1680,10 @@ public sealed class MainForm : System.Windows.Forms.Form
             {
                 MapJob.NewDataWasAdded = false;
 
-                string x = Gps.PointCurrentGradesAbolute.X.ToString("F5");
-                string y = Gps.PointCurrentGradesAbolute.Y.ToString("F5");
-                mapCsv.AddLine(x + "," + y + "," + gpsDate.ToString() + "," + Gps.Speed.ToString("F3") + "," + BackInfo.AnchoLabor.ToString("F3") + "," + BackInfo.VariDosisManual.ToString("F3"));
+                System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+                string x = Gps.PointCurrentGradesAbolute.X.ToString("F5", invariant);
+                string y = Gps.PointCurrentGradesAbolute.Y.ToString("F5", invariant);
+                mapCsv.AddLine(x + "," + y + "," + gpsDate.ToString() + "," + Gps.Speed.ToString("F3", invariant) + "," + BackInfo.AnchoLabor.ToString("F3", invariant) + "," + BackInfo.VariDosisManual.ToString("F3", invariant));
             }
             #endregion
             #region reset Lote manual
@@ -2026,8 +2027,10 @@ public sealed class MainForm : System.Windows.Forms.Form
 
     private void UpdateDisplay(bool evento)
     {
+        System.Threading.Monitor.Enter(gpsState);
         gpsState.SignalAvailable = gpsState.SignalUpdated;
         gpsState.SignalUpdated = false;
+        System.Threading.Monitor.Exit(gpsState);
         keyGpsStatus.SelectImage = gpsState.SignalAvailable;
 
         if (gpsState.SignalAvailable)
@@ -2055,10 +2058,10 @@ public sealed class MainForm : System.Windows.Forms.Form
         else
             keySpeed.UpdateDato(0, Gps.Speed.ToString("F2"), "Km/h");
 
+        infoExtra.Lote.Hectareas = (float)workedArea;
         switch (keyArea.ItemIndex)
         {
             case 0:
-                infoExtra.Lote.Hectareas = (float)workedArea;
                 keyArea.UpdateDato(0, infoExtra.Lote.Hectareas.ToString("F2"));
                 break;
             case 1:
@@ -2666,6 +2669,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         }
         else
         {
+            WorkState.JobOpen = false;
             ClearJob();
             messageBox.MostrarOK(BackInfo.Idioma, 25, 286);
         }
