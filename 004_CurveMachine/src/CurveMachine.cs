@@ -92,7 +92,8 @@ namespace _CurveMachine
                   ArrTmpPoint[1] = ArrTmpPoint[0];
                   ArrDistance[1] = ArrDistance[0];
                   ArrDistance[0] = 0;
-                  Grade_Resu = GeometryGua.GetGradesFromTwoPoint(ArrTmpPoint[1], ArrTmpPoint[0]);
+                  // Index 2 still holds the first fix (every slot took it).
+                  Grade_Resu = GeometryGua.GetGradesFromTwoPoint(ArrTmpPoint[2], ArrTmpPoint[0]);
                   CountPoints = TCountPoints.MajorToTwoPoint;
                   
               }
