@@ -18,8 +18,8 @@ public class CopierTests : IDisposable
 
     public CopierTests()
     {
-        AppPaths.ce = primary + "/";
-        AppPaths.cf = secondary + "/";
+        AppPaths.PrimaryFolder = primary + "/";
+        AppPaths.SecondaryFolder = secondary + "/";
         File.WriteAllText(Path.Combine(primary, "a.txt"), "alpha");
         File.WriteAllText(Path.Combine(primary, "b.txt"), "beta");
         form.Show();

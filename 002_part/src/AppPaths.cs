@@ -6,15 +6,15 @@ public static class AppPaths
     /// <summary>
     /// Primary source folder (the SD card).
     /// </summary>
-    public static string ce;
+    public static string PrimaryFolder;
     /// <summary>
     /// Secondary source folder (the USB disk).
     /// </summary>
-    public static string cf;
+    public static string SecondaryFolder;
 
-    public static void cg()
+    public static void SetSourceFolders()
     {
-        ce = @"\Storage Card\";
-        cf = @"\USB Disk\";
+        PrimaryFolder = @"\Storage Card\";
+        SecondaryFolder = @"\USB Disk\";
     }
 }

@@ -60,14 +60,14 @@ public sealed class MainForm : Form
 	}
 
 	/// <summary>
-	/// The refresh timer ticks only through the message loop, so AppPaths.cg runs before the first
-	/// folder refresh reads AppPaths.ce or AppPaths.cf.
+	/// The refresh timer ticks only through the message loop, so AppPaths.SetSourceFolders runs before the first
+	/// folder refresh reads AppPaths.PrimaryFolder or AppPaths.SecondaryFolder.
 	/// </summary>
 	public MainForm()
 	{
 		this.InitializeComponent();
 		this.InitializeWindowHandle();
-		AppPaths.cg();
+		AppPaths.SetSourceFolders();
 		// The destination folder for copies: the program's folder.
 		this.applicationDirectory = AppDomain.CurrentDomain.BaseDirectory;
 	}
@@ -134,7 +134,7 @@ public sealed class MainForm : Form
 		}
 		catch
 		{
-			this.notifier.bx(StringTable.bh(-1596915918), StringTable.bh(-1596915957));
+			this.notifier.Show(StringTable.bh(-1596915918), StringTable.bh(-1596915957));
 		}
 	}
 
@@ -148,7 +148,7 @@ public sealed class MainForm : Form
 		}
 		catch
 		{
-			this.notifier.bx(StringTable.bh(-1596915918), StringTable.bh(-1596915957));
+			this.notifier.Show(StringTable.bh(-1596915918), StringTable.bh(-1596915957));
 		}
 	}
 
@@ -173,20 +173,20 @@ public sealed class MainForm : Form
 					}
 					catch
 					{
-						this.notifier.bx(StringTable.bh(-1596915728), StringTable.bh(-1596915761) + fileName);
+						this.notifier.Show(StringTable.bh(-1596915728), StringTable.bh(-1596915761) + fileName);
 					}
 				}
 				// This notice is shown even when some copies failed.
-				this.notifier.bx(StringTable.bh(-1596915728), StringTable.bh(-1596915747));
+				this.notifier.Show(StringTable.bh(-1596915728), StringTable.bh(-1596915747));
 			}
 			else
 			{
-				this.notifier.bx(StringTable.bh(-1596915728), StringTable.bh(-1596915785));
+				this.notifier.Show(StringTable.bh(-1596915728), StringTable.bh(-1596915785));
 			}
 		}
 		else
 		{
-			this.notifier.bx(StringTable.bh(-1596915728), StringTable.bh(-1596915828));
+			this.notifier.Show(StringTable.bh(-1596915728), StringTable.bh(-1596915828));
 		}
 	}
 
@@ -200,7 +200,7 @@ public sealed class MainForm : Form
 	{
 		try
 		{
-			if (System.IO.Directory.Exists(AppPaths.ce))
+			if (System.IO.Directory.Exists(AppPaths.PrimaryFolder))
 			{
 				// Clearing the flag forces a reload of the listing even though the folder was
 				// already seen.
@@ -210,8 +210,8 @@ public sealed class MainForm : Form
 				}
 				if (!this.primaryFolderAvailable)
 				{
-					this.sourceDirectory = AppPaths.ce;
-					string[] files = System.IO.Directory.GetFiles(AppPaths.ce);
+					this.sourceDirectory = AppPaths.PrimaryFolder;
+					string[] files = System.IO.Directory.GetFiles(AppPaths.PrimaryFolder);
 					this.sourceFileList.Items.Clear();
 					foreach (string file in files)
 					{
@@ -231,7 +231,7 @@ public sealed class MainForm : Form
 				if (this.primaryFolderAvailable)
 				{
 					// The list is the other folder's when that was loaded last.
-					if (this.sourceDirectory == AppPaths.ce)
+					if (this.sourceDirectory == AppPaths.PrimaryFolder)
 					{
 						this.sourceFileList.Items.Clear();
 					}
@@ -246,7 +246,7 @@ public sealed class MainForm : Form
 			this.sourceFileList.Items.Clear();
 			this.primaryFolderButton.Text = StringTable.bh(-1596916615);
 			this.primaryFolderButton.Enabled = false;
-			this.notifier.bx(StringTable.bh(-1596916668), StringTable.bh(-1596916650));
+			this.notifier.Show(StringTable.bh(-1596916668), StringTable.bh(-1596916650));
 		}
 	}
 
@@ -254,7 +254,7 @@ public sealed class MainForm : Form
 	{
 		try
 		{
-			if (System.IO.Directory.Exists(AppPaths.cf))
+			if (System.IO.Directory.Exists(AppPaths.SecondaryFolder))
 			{
 				if (force)
 				{
@@ -262,8 +262,8 @@ public sealed class MainForm : Form
 				}
 				if (!this.secondaryFolderAvailable)
 				{
-					this.sourceDirectory = AppPaths.cf;
-					string[] files = System.IO.Directory.GetFiles(AppPaths.cf);
+					this.sourceDirectory = AppPaths.SecondaryFolder;
+					string[] files = System.IO.Directory.GetFiles(AppPaths.SecondaryFolder);
 					this.sourceFileList.Items.Clear();
 					foreach (string file in files)
 					{
@@ -278,7 +278,7 @@ public sealed class MainForm : Form
 			{
 				if (this.secondaryFolderAvailable)
 				{
-					if (this.sourceDirectory == AppPaths.cf)
+					if (this.sourceDirectory == AppPaths.SecondaryFolder)
 					{
 						this.sourceFileList.Items.Clear();
 					}
@@ -293,7 +293,7 @@ public sealed class MainForm : Form
 			this.sourceFileList.Items.Clear();
 			this.secondaryFolderButton.Text = StringTable.bh(-1596916732);
 			this.secondaryFolderButton.Enabled = false;
-			this.notifier.bx(StringTable.bh(-1596916720), StringTable.bh(-1596916650));
+			this.notifier.Show(StringTable.bh(-1596916720), StringTable.bh(-1596916650));
 		}
 	}
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /// </summary>
 public class Notifier
 {
-    public void bx(string title, string text)
+    public void Show(string title, string text)
     {
         MessageBox.Show(text, title);
     }
