@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -41,27 +40,27 @@ public sealed class MainForm : Form
 	// Methods
 	public int PowerOff()
 	{
-		return SetSystemPowerState((string) null, 0x20000, 0x1000);
+		return SetSystemPowerState(null, 0x20000, 0x1000);
 	}
 
 	public int Suspend()
 	{
-		return SetSystemPowerState((string) null, 0x200000, 0x1000);
+		return SetSystemPowerState(null, 0x200000, 0x1000);
 	}
 
 	public int Reset()
 	{
-		return SetSystemPowerState((string) null, 0x800000, 0x1000);
+		return SetSystemPowerState(null, 0x800000, 0x1000);
 	}
 
 	public int Idle()
 	{
-		return SetSystemPowerState((string) null, 0x100000, 0x1000);
+		return SetSystemPowerState(null, 0x100000, 0x1000);
 	}
 
 	/// <summary>
-	/// The refresh timer ticks only through the message loop, so AppPaths.SetSourceFolders runs before the first
-	/// folder refresh reads AppPaths.PrimaryFolder or AppPaths.SecondaryFolder.
+	/// The refresh timer ticks only through the message loop, so AppPaths.SetSourceFolders runs
+	/// before the first folder refresh reads AppPaths.PrimaryFolder or AppPaths.SecondaryFolder.
 	/// </summary>
 	public MainForm()
 	{

@@ -1,5 +1,3 @@
-using _MapJob; 
-
 namespace _SelectItemFP
 { 
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using TypesPoint;
@@ -8,7 +7,6 @@ using _Gps;
 using _MapJob;
 using _CurveMachine;
 using _Malla;
-using System.IO.Ports;
 
 public sealed class MainForm : System.Windows.Forms.Form
 {
@@ -217,8 +215,8 @@ public sealed class MainForm : System.Windows.Forms.Form
         InitializeComponent();
 
 
-        screenScale.Height = (float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / (float)480;
-        screenScale.Width = (float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / (float)800;
+        screenScale.Height = (float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / 480;
+        screenScale.Width = (float)System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / 800;
         ScaleToScreen();
 
         //Form Color and size
@@ -1493,19 +1491,19 @@ public sealed class MainForm : System.Windows.Forms.Form
     #endregion
     private void ScaleToScreen()
     {
-        this.Width = (int)((float)this.Width * screenScale.Width);
-        this.Height = (int)((float)this.Height * screenScale.Height);
+        this.Width = (int)(this.Width * screenScale.Width);
+        this.Height = (int)(this.Height * screenScale.Height);
 
         foreach (Control control in Controls)
         {
             control.Scale(screenScale);
             if (control is _TeclaFPSimple.TeclaFPSimple)
             {
-                ((_TeclaFPSimple.TeclaFPSimple)control).Left = (int)((float)((_TeclaFPSimple.TeclaFPSimple)control).Left * screenScale.Width);
-                ((_TeclaFPSimple.TeclaFPSimple)control).Top = (int)((float)((_TeclaFPSimple.TeclaFPSimple)control).Top * screenScale.Height);
+                ((_TeclaFPSimple.TeclaFPSimple)control).Left = (int)(((_TeclaFPSimple.TeclaFPSimple)control).Left * screenScale.Width);
+                ((_TeclaFPSimple.TeclaFPSimple)control).Top = (int)(((_TeclaFPSimple.TeclaFPSimple)control).Top * screenScale.Height);
 
-                ((_TeclaFPSimple.TeclaFPSimple)control).Height = (int)((float)((_TeclaFPSimple.TeclaFPSimple)control).Height * screenScale.Height);
-                ((_TeclaFPSimple.TeclaFPSimple)control).Width = (int)((float)((_TeclaFPSimple.TeclaFPSimple)control).Width * screenScale.Width);
+                ((_TeclaFPSimple.TeclaFPSimple)control).Height = (int)(((_TeclaFPSimple.TeclaFPSimple)control).Height * screenScale.Height);
+                ((_TeclaFPSimple.TeclaFPSimple)control).Width = (int)(((_TeclaFPSimple.TeclaFPSimple)control).Width * screenScale.Width);
             }
         }
     }
@@ -1657,8 +1655,8 @@ public sealed class MainForm : System.Windows.Forms.Form
                 int timeCurrent = System.Environment.TickCount - lastDistanceTick;
                 lastDistanceTick = System.Environment.TickCount;
 
-                float t = (float)timeCurrent / (float)1000;
-                float distanceMeters = (t * Gps.Speed * (float)workWidth) / 36000;
+                float t = (float)timeCurrent / 1000;
+                float distanceMeters = (t * Gps.Speed * workWidth) / 36000;
 
 
                 workedArea += distanceMeters;
@@ -1756,9 +1754,9 @@ public sealed class MainForm : System.Windows.Forms.Form
             }
             if (areaPerimetral.Visible)
             {
-                if (Gps.Speed > (float)1)
+                if (Gps.Speed > 1)
                 {
-                    areaPerimetral.UpdateInfo(WorkState.CurrentPoint, (double)WorkState.CurrentAngle);
+                    areaPerimetral.UpdateInfo(WorkState.CurrentPoint, WorkState.CurrentAngle);
                 }
             }
             if (guideMode == TypeCuves.CurvedList)
@@ -1797,7 +1795,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             {
                 try
                 {
-                    gpsDate = new DateTime((int)Gps.TimeAnio, (int)Gps.TimeMes, (int)Gps.TimeDia, (int)Gps.TimeHora, (int)Gps.TimeMin, (int)Gps.TimeSeg);
+                    gpsDate = new DateTime(Gps.TimeAnio, Gps.TimeMes, Gps.TimeDia, Gps.TimeHora, Gps.TimeMin, Gps.TimeSeg);
                     gpsDate = gpsDate.AddHours(BackInfo.HoraAjusteGPS);
                 }
                 catch
@@ -1823,7 +1821,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 SystemTime timeNew = new SystemTime();
                 try
                 {
-                    deviceDate = new DateTime((int)Gps.TimeAnio, (int)Gps.TimeMes, (int)Gps.TimeDia, (int)Gps.TimeHora, (int)Gps.TimeMin, (int)Gps.TimeSeg);
+                    deviceDate = new DateTime(Gps.TimeAnio, Gps.TimeMes, Gps.TimeDia, Gps.TimeHora, Gps.TimeMin, Gps.TimeSeg);
                     deviceDate = deviceDate.AddHours(BackInfo.HoraAjusteDevice);
 
                     GetSystemTime(ref timeNew);
@@ -1835,7 +1833,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                     timeNew.Hour = System.Convert.ToUInt16(deviceDate.Hour);
                     timeNew.Minute = System.Convert.ToUInt16(deviceDate.Minute);
                     timeNew.Second = System.Convert.ToUInt16(deviceDate.Second);
-                    timeNew.Milliseconds = System.Convert.ToUInt16((int)0);
+                    timeNew.Milliseconds = System.Convert.ToUInt16(0);
 
                     SetSystemTime(ref timeNew);
 
@@ -1950,7 +1948,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 
             #region DRAW
 
-            _OpenGL.OpenGl.MoveCamara((double)WorkState.CurrentPoint.X, (double)WorkState.CurrentPoint.Y, zoomGeneral, (float)WorkState.CurrentAngle);
+            _OpenGL.OpenGl.MoveCamara(WorkState.CurrentPoint.X, WorkState.CurrentPoint.Y, zoomGeneral, WorkState.CurrentAngle);
             _OpenGL.OpenGl.OpenModelView();
 
 
@@ -1965,14 +1963,14 @@ public sealed class MainForm : System.Windows.Forms.Form
                         MapJob.PointCurrentRelative = WorkState.CurrentPoint ;
 
                         _Curvas.CurvaClass.PointCurrentRelative = WorkState.CurrentPoint;
-                        _Curvas.CurvaClass.Grados = (double)WorkState.CurrentAngle;
+                        _Curvas.CurvaClass.Grados = WorkState.CurrentAngle;
                     }
 				}
 				else
 				{
                     MapJob.PointCurrentRelative = WorkState.CurrentPoint;
                     _Curvas.CurvaClass.PointCurrentRelative = WorkState.CurrentPoint;
-                    _Curvas.CurvaClass.Grados = (double)WorkState.CurrentAngle;
+                    _Curvas.CurvaClass.Grados = WorkState.CurrentAngle;
 				}
                 #endregion
 
@@ -1994,7 +1992,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 
                 Malla.Draw();
 
-                MapJob.DrawAllPolygones((float)WorkState.CurrentAngle);
+                MapJob.DrawAllPolygones(WorkState.CurrentAngle);
 
                 _Curvas.CurvaClass.DrawCurveInProcess();
 
@@ -2006,13 +2004,13 @@ public sealed class MainForm : System.Windows.Forms.Form
                 _Curvas.CurvaClass.DrawGuieLine();
                 
 
-                _Banderas.Bandera.DrawFlag((float)WorkState.CurrentAngle);
+                _Banderas.Bandera.DrawFlag(WorkState.CurrentAngle);
                 #endregion
                 
                 #endregion
             }
 
-            _MachinesFP.MachineFP.DrawMachine(WorkState.CurrentPoint.X, WorkState.CurrentPoint.Y, (float)WorkState.CurrentAngle);
+            _MachinesFP.MachineFP.DrawMachine(WorkState.CurrentPoint.X, WorkState.CurrentPoint.Y, WorkState.CurrentAngle);
 
 
             _OpenGL.OpenGl.CloseModelView();
@@ -2058,7 +2056,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         else
             keySpeed.UpdateDato(0, Gps.Speed.ToString("F2"), "Km/h");
 
-        infoExtra.Lote.Hectareas = (float)workedArea;
+        infoExtra.Lote.Hectareas = workedArea;
         switch (keyArea.ItemIndex)
         {
             case 0:
@@ -2101,7 +2099,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 m = (float)infoExtra.Lote.Fertilizante;
                 if (m > 9999)
                 {
-                    m /= (float)1000;
+                    m /= 1000;
                     if (BackInfo.TypeDosis)
                         keyTime.UpdateDato(1, m.ToString("F3"), mensajes.GetMsn(107));
                     else
@@ -2124,7 +2122,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 float dosis = 0;
                 if (Gps.Speed > (float)0.1)
                 {
-                    dosis = (float)BackInfo.VariDosisManual;
+                    dosis = BackInfo.VariDosisManual;
                 }
                 if (evento)
                 {
@@ -2495,7 +2493,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         #region Malla
 
         Malla.SizeMalla = 550;
-        Malla.SizeSquare = (float)((15f * workWidth) / 20f);
+        Malla.SizeSquare = (15f * workWidth) / 20f;
         Malla.ColorLine = System.Drawing.Color.Black;
         Malla.AlfaLine = 0.3f;
         Malla.FactorCheckDistance = 0.3f;
@@ -2880,7 +2878,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             MapJob.PointCurrentRelative = WorkState.CurrentPoint;
 
             _Curvas.CurvaClass.PointCurrentRelative = WorkState.CurrentPoint;
-            _Curvas.CurvaClass.Grados = (double)WorkState.CurrentAngle;
+            _Curvas.CurvaClass.Grados = WorkState.CurrentAngle;
 
 
             buttonMenu.ImageBack0 = Images.MenuClosed();

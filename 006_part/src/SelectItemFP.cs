@@ -861,7 +861,7 @@ namespace _SelectItemFP
             MapJob.ToReferenceToGps = false;
             BackInfo.EnabledMapJob = true;
             MapJob.EnableSaveToFile = true;
-            MapJob.DesDistanceRectToPoint = (float)BackInfo.DesDistanceRectToPoint;
+            MapJob.DesDistanceRectToPoint = BackInfo.DesDistanceRectToPoint;
             MapJob.EnableAllScreen = true;
             // Colors are stored as strings in BackInfo and converted to ARGB integers here.
             MapJob.ColorNoOverlap = Color.FromArgb(BackInfo.ConvertStringColorToInt(BackInfo.ColorNoZolapado));
