@@ -1725,11 +1725,11 @@ public sealed class MainForm : System.Windows.Forms.Form
 
             if (WorkState.SimulatorMode)
             {
-                long POS, LENGTH;
-                Gps.GetInfoStreamSimulator(out POS, out LENGTH);
-                int valx = (int)((POS * 100) / LENGTH);
+                long position, length;
+                Gps.GetInfoStreamSimulator(out position, out length);
+                int percent = (int)((position * 100) / length);
 
-                labelSimulatorInfo.Text = "Playing " + valx.ToString("D") + "%...";
+                labelSimulatorInfo.Text = "Playing " + percent.ToString("D") + "%...";
                 if (BackInfo.SimulatorContinue && Gps.SimulatorEventEndFile)
                 {
                     Gps.SimulatorEventEndFile = false;
@@ -1938,9 +1938,9 @@ public sealed class MainForm : System.Windows.Forms.Form
 
             if (BackInfo.EnableInfoFabricante)
             {
-                double aaa = System.Environment.TickCount - lastDrawTick;
+                double elapsed = System.Environment.TickCount - lastDrawTick;
                 lastDrawTick = System.Environment.TickCount;
-                labelRate.Text = "Rate (Hz): " + (System.Math.Round(1000 / aaa, 2) ) + " TabUL: ";
+                labelRate.Text = "Rate (Hz): " + (System.Math.Round(1000 / elapsed, 2) ) + " TabUL: ";
             }
 
 
@@ -2153,10 +2153,10 @@ public sealed class MainForm : System.Windows.Forms.Form
         }
     }
     #endregion
-    private void MainForm_MouseMove(object sender, MouseEventArgs daa)
+    private void MainForm_MouseMove(object sender, MouseEventArgs e)
     {
-        LastMousePosition.X = daa.X;
-        LastMousePosition.Y = daa.Y;
+        LastMousePosition.X = e.X;
+        LastMousePosition.Y = e.Y;
     }
 
     private void UpdateButtons()
@@ -2299,16 +2299,16 @@ public sealed class MainForm : System.Windows.Forms.Form
         btnSave.Visible = BackInfo.EnableInfoSaveFile;
         panelErrores.Visible = BackInfo.EnableInfoFabricante;
 
-        float offx = (float)System.Math.Abs(BackInfo.OffsetAntenaY);
-        if (offx > 10)
+        float antennaOffset = (float)System.Math.Abs(BackInfo.OffsetAntenaY);
+        if (antennaOffset > 10)
         {
-            offx = 10;
+            antennaOffset = 10;
             BackInfo.OffsetAntenaY = 10;
         }
-        CurveMachine.DistanceAntToBotalon = offx;
+        CurveMachine.DistanceAntToBotalon = antennaOffset;
         CurveMachine.DistanceToAdd = 0.5f;
         WorkState.UseCurveMachine = false;
-		if (offx > 0.1f)
+		if (antennaOffset > 0.1f)
 		{
             WorkState.UseCurveMachine = true;
 		}
@@ -2323,13 +2323,13 @@ public sealed class MainForm : System.Windows.Forms.Form
 
         Gps.FiltroSpeedCeroEnable = BackInfo.FilterSpeedZeroEnable;
         Gps.SpeedUmbralMin = (float)BackInfo.SpeedUmbralMin;
-        int wwd = BackInfo.TypeAntena;
-        if (wwd >= 5)
+        int antennaType = BackInfo.TypeAntena;
+        if (antennaType >= 5)
         {
-            bool arrHdd = false;
-            if (previousAntennaType != wwd)
+            bool reset = false;
+            if (previousAntennaType != antennaType)
             {
-                arrHdd = true;
+                reset = true;
             }
 
             Gps.SimulatorAutoRef = BackInfo.SimulatorAutoRef;
@@ -2337,11 +2337,11 @@ public sealed class MainForm : System.Windows.Forms.Form
             checkAutoRef.Checked = BackInfo.SimulatorAutoRef;
 
 
-            wwd = wwd - 4;
+            antennaType = antennaType - 4;
 
             //Load simulator
 
-            if (Gps.LoadFileForSimulator("FLOW\\" + wwd.ToString(), arrHdd))
+            if (Gps.LoadFileForSimulator("FLOW\\" + antennaType.ToString(), reset))
             {
                 labelSimulatorInfo.Visible = true;
                 WorkState.SimulatorMode = true;
@@ -2596,7 +2596,7 @@ public sealed class MainForm : System.Windows.Forms.Form
     /// carga todos los datos para trabajar
     /// </summary>
     /// <param name="path"></param>
-    private void LoadJob(string path, bool process, TypesPoint.TypeCuves olgGuie)
+    private void LoadJob(string path, bool process, TypesPoint.TypeCuves oldGuie)
     {
         BackInfo.FileToJob = path;
 
@@ -2619,7 +2619,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         {
             if (process)
             {
-                if (olgGuie != BackInfo.TypeOfGuie)
+                if (oldGuie != BackInfo.TypeOfGuie)
                 {
                     MapJob.MainFileHeader.TypeGuie = (int)BackInfo.TypeOfGuie;
                 }
@@ -3417,7 +3417,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         MapJob.SaveListsToFileV1(true);
     }
 
-    private void SeekSimulator(int dff)
+    private void SeekSimulator(int messageCount)
     {
         if (Gps.StreamReaderSimulator != null)
         {
@@ -3426,7 +3426,7 @@ public sealed class MainForm : System.Windows.Forms.Form
             string m = string.Empty;
             string msn = string.Empty;
 
-            while (m != null && Gps.SimulatorMsnCount < dff)
+            while (m != null && Gps.SimulatorMsnCount < messageCount)
             {
                 m = Gps.StreamReaderSimulator.ReadLine();
                 if (m != string.Empty && m != null)
@@ -3458,14 +3458,14 @@ public sealed class MainForm : System.Windows.Forms.Form
         {
             string m = string.Empty;
             string msn = string.Empty;
-            byte cszz;
+            byte cs;
             while (m != null && msn != "RMC")
             {
                 m = Gps.StreamReaderSimulator.ReadLine();
                 if (m != string.Empty && m != null)
                 {
-                    cszz = _FuncionesRS232.CFuncionesRS232.ChecksumNMEAExtract(m);
-                    if (cszz == byte.Parse(
+                    cs = _FuncionesRS232.CFuncionesRS232.ChecksumNMEAExtract(m);
+                    if (cs == byte.Parse(
                         _FuncionesRS232.CFuncionesRS232.ChecksumNMEAGenerar(m), System.Globalization.NumberStyles.HexNumber))
                     {
                         msn = m.Substring(3, 3);
@@ -3489,15 +3489,15 @@ public sealed class MainForm : System.Windows.Forms.Form
             string m = string.Empty;
             string msn = string.Empty;
 
-            byte cszz;
+            byte cs;
 
             while (m != null && msn != "RMC") //msn != mensaje deseado
             {
                 m = Gps.StreamReaderSimulator.ReadLine();
                 if (m != string.Empty && m != null)
                 {
-                    cszz = _FuncionesRS232.CFuncionesRS232.ChecksumNMEAExtract(m);
-                    if (cszz == byte.Parse(
+                    cs = _FuncionesRS232.CFuncionesRS232.ChecksumNMEAExtract(m);
+                    if (cs == byte.Parse(
                         _FuncionesRS232.CFuncionesRS232.ChecksumNMEAGenerar(m), System.Globalization.NumberStyles.HexNumber))
                     {
                         msn = m.Substring(3, 3);
@@ -3600,7 +3600,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         WorkState.CorrectionReady = false;
     }
 
-    private void ApplyCorrection( float _val)
+    private void ApplyCorrection( float distance)
     {
         if (WorkState.UseCurveMachine)
         {
@@ -3610,8 +3610,8 @@ public sealed class MainForm : System.Windows.Forms.Form
         if (guideMode == TypeCuves.ABlined)
         {
             double grados = _GeometryGuaja.GeometryGua.GetRadianFromTwoPoint(_Curvas.CurvaClass.GetPointA(), _Curvas.CurvaClass.GetPointB()) + System.Math.PI / 2;
-            float pdx = (float)(_val * System.Math.Sin(grados));
-            float pdy = (float)(_val * System.Math.Cos(grados));
+            float pdx = (float)(distance * System.Math.Sin(grados));
+            float pdy = (float)(distance * System.Math.Cos(grados));
 
             Gps.Correction = new TypesPoint.CPointF(pdx, pdy);
             CurveMachine.CorrectLine(pdx, pdy);
@@ -3621,8 +3621,8 @@ public sealed class MainForm : System.Windows.Forms.Form
             if (guideMode == TypeCuves.CurvedList || guideMode == TypeCuves.ABLinedGuieSegment)
             {
                 double grados = _GeometryGuaja.GeometryGua.GetRadianFromTwoPoint(Gps.GuiePointA, Gps.GuiePointB) + System.Math.PI / 2;
-                float pdx = (float)(_val * System.Math.Sin(grados));
-                float pdy = (float)(_val * System.Math.Cos(grados));
+                float pdx = (float)(distance * System.Math.Sin(grados));
+                float pdy = (float)(distance * System.Math.Cos(grados));
 
                 Gps.Correction = new TypesPoint.CPointF(pdx, pdy);
 
@@ -3655,7 +3655,7 @@ public sealed class MainForm : System.Windows.Forms.Form
         {
             if (!WorkState.IsPlaying)
             {
-                bool tem = WorkState.JobOpen;
+                bool jobWasOpen = WorkState.JobOpen;
                 TypeCuves tipoGuiaOld = guideMode;
                 EnableTimerAndPort(false);
                 CloseJob();
@@ -3670,7 +3670,7 @@ public sealed class MainForm : System.Windows.Forms.Form
                 BackInfo.GetInfoFromRegistry();
                 LoadSettings();
 
-                WorkState.JobOpen = tem;
+                WorkState.JobOpen = jobWasOpen;
                 if (WorkState.JobOpen == true)
                 {
 
